@@ -254,7 +254,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
 
             m_upProperties[1].value = saveData.getInstance().getShowCar(currentCarId, conversionId + 1)[7] / 1287.0f;
 
-            m_upProperties[2].value = saveData.getInstance().getShowCar(currentCarId, conversionId + 1)[3] / saveData.getInstance().getShowCar(currentCarId, conversionId + 1)[2] / 2.7f;
+            m_upProperties[2].value = saveData.getInstance().getShowCar(currentCarId, conversionId + 1)[2] / saveData.getInstance().getShowCar(currentCarId, conversionId + 1)[3] / 2.7f;
 
             m_upProperties[3].value = saveData.getInstance().getShowCar(currentCarId, conversionId + 1)[6] / 47.0f;
         }

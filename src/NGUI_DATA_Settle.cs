@@ -133,7 +133,7 @@ public class NGUI_DATA_Settle : MonoBehaviour {
             }
 
             //更改存储解锁关卡
-            bool isCanLockLevel = saveData.getInstance().getIsLevelLock()[gameMode.getInstance().gettargetLockLevel()[0], gameMode.getInstance().gettargetLockLevel()[1]] == 0 ? true : false;
+            bool isCanLockLevel = saveData.getInstance().getIsLevelLock()[gameMode.getInstance().gettargetLockLevel()[0] - 1, gameMode.getInstance().gettargetLockLevel()[1]] == 0 ? true : false;
 
             // An entry of 0 means the target level is still locked; only then is it unlocked and
             // its mode marked.

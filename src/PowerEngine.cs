@@ -471,6 +471,7 @@ public class PowerEngine : MonoBehaviour {
         if (!isdrifting)
         {
             drifttime = 0;
+            _driftingtag = 0;
             if (_currentsteer != 0)
             {
                 // Cleared outside a drift so the next drift captures a fresh base steer angle.
@@ -491,6 +492,8 @@ public class PowerEngine : MonoBehaviour {
         else if (isdrifting == _dg)
         {
               drifttime += Time.deltaTime;
+              // The start position is recorded once as each drift begins.
+              if (_driftingtag == 0) { RecordPos(true); _driftingtag = 1; }
               // Base angle is captured once at drift start, then widened by _driftvalue.
               if (_currentsteer==0) {_currentsteer = _steerAngle;}
               
@@ -611,6 +614,7 @@ public class PowerEngine : MonoBehaviour {
             col.gameObject.rigidbody.mass = 12000;
             rigidbody.Sleep();
             col.gameObject.rigidbody.Sleep();
+            GlobalVariate.iscollider_car = true;
         }
 
         _tt = 0;
@@ -621,6 +625,7 @@ public class PowerEngine : MonoBehaviour {
         if (col.gameObject.tag == "AI")
         {
             col.gameObject.rigidbody.mass = 6000;
+            GlobalVariate.iscollider_car = false;
         }
 
         if (col.gameObject.tag == "leftSide"||col.gameObject.tag=="rightSide")

@@ -581,8 +581,8 @@ public class saveData : MonoBehaviour
 		}
 		else
 		{
-			power._steer_max_android=(playerCar[4]);
-			power._steer_min_android=(playerCar[5]);
+			power._steer_max_edit=(playerCar[4]);
+			power._steer_min_edit=(playerCar[5]);
 		}
 		ec.danqi_First_Speed_Up=playerCar[6];
 	}
