@@ -1,0 +1,150 @@
+using UnityEngine;
+using Xunit;
+
+public class RaceRuleTests
+{
+    [Fact]
+    public void ALapIsTimedFromTheStartSignalAndThePlaceCountsRunningCarsWithAsManyLaps()
+    {
+        Game.Start();
+        Scenes.Race r = Game.Race(1, 1, false);
+        Host.Run(10);
+        Assert.Equal(0, r.self.gameRunTime);
+        Host.Run(2);
+        Assert.Equal(1, r.self.gameRunTime, 1);
+        Assert.Equal(4, r.self.mingCi);
+
+        Game.Cross(r.opponents[0], r);
+        Game.Cross(r.opponents[1], r);
+        r.opponents[1].GetComponent<selfAttribute>().enabled = false;
+        Game.Cross(r.car, r);
+        Host.Run(0.5f);
+        Assert.Equal(1, r.self.circleCount);
+        Assert.Equal(2, r.self.mingCi);
+        Assert.Equal(1, r.self.circle_maxtime_linshi[0], 1);
+        Assert.Equal(0.5f, r.self.circle_maxtime_linshi[1], 1);
+        Assert.Equal(1.5f, r.self.gameRunTime, 1);
+    }
+
+    [Fact]
+    public void ARaceIsWonByRunningAllLapsAtTheTargetRank()
+    {
+        Game.Start();
+        Scenes.Race r = Game.Race(1, 1);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.False(r.mode.isGameOver);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.True(r.mode.isVictory());
+
+        r = Game.Race(1, 1);
+        Game.Cross(r.car, r);
+        Game.Cross(r.opponents[2], r);
+        Game.Cross(r.opponents[2], r);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.False(r.mode.isVictory());
+    }
+
+    [Fact]
+    public void ATimeLimitRaceIsLostWhenTheTimeRunsOut()
+    {
+        Game.Start();
+        Scenes.Race r = Game.Race(2, 2);
+        r.mode.XianShi_ModeTime = 2;
+        Host.Run(1);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.True(r.mode.isVictory());
+
+        r = Game.Race(2, 2);
+        r.mode.XianShi_ModeTime = 2;
+        Host.Run(1.8f);
+        Assert.False(r.mode.isGameOver);
+        Host.Run(0.2f);
+        Assert.True(r.mode.isGameOver);
+        Assert.False(r.mode.isVictory());
+    }
+
+    [Fact]
+    public void EliminationTakesOutTheLastPlaceEachIntervalAndThePlayerWinsAsTheLastCarLeft()
+    {
+        Game.Start();
+        Scenes.Race r = Game.Race(3, 3);
+        r.mode.DieOut_ModeTime = 1;
+        Host.Run(0.5f);
+        Assert.Equal(1 - r.self.gameRunTime, r.mode.getDieOut_ModeTime(), 3);
+        Host.Run(0.6f);
+        Assert.Equal(3, saveData.getInstance().getCarsNum());
+        Assert.True(r.mode.isGameOver);
+        Assert.False(r.mode.isVictory());
+
+        r = Game.Race(3, 3);
+        r.mode.DieOut_ModeTime = 1;
+        Game.Cross(r.car, r);
+        Host.Run(2.1f);
+        Assert.False(r.mode.isGameOver);
+        Assert.Equal(2, saveData.getInstance().getCarsNum());
+        Host.Run(1);
+        Assert.True(r.mode.isGameOver);
+        Assert.True(r.mode.isVictory());
+    }
+
+    [Fact]
+    public void ADriftRaceAddsEachDriftsDistanceOnceItEnds()
+    {
+        Game.Start();
+        Scenes.Race r = Game.Race(4, 4);
+        PowerEngine.isDrifting = true;
+        Input.acceleration = new Vector3(-0.4f, 0, 0);
+        Game.Drive(r, 3);
+        Assert.Equal(62.5f, r.mode.getDrift_ModeTime(), 0);
+        Assert.Equal(62.5f, PowerEngine.driftdistance, 0);
+        Input.acceleration = Vector3.zero;
+        Game.Drive(r, 0.5f);
+        Assert.False(PowerEngine.isDrifting);
+        Assert.Equal(PowerEngine.driftdistance, r.mode.getDrift_ModeTime());
+        PowerEngine.isDrifting = true;
+        Input.acceleration = new Vector3(-0.4f, 0, 0);
+        Game.Drive(r, 3);
+        PowerEngine.isDrifting = false;
+        Game.Drive(r, 0.1f);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.True(r.mode.isVictory());
+        Assert.True(r.mode.getDrift_ModeTime() > 120);
+
+        r = Game.Race(4, 4);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.False(r.mode.isVictory());
+    }
+
+    [Fact]
+    public void AGuardRaceEndsAsSoonAsThePlaceIsLost()
+    {
+        Game.Start();
+        Scenes.Race r = Game.Race(5, 5);
+        Assert.Equal(1, r.self.mingCi);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.True(r.mode.isVictory());
+
+        saveData.getInstance().setAICarValue(1);
+        r = Game.Race(5, 1);
+        r.self.run_circle = 2;
+        Game.Cross(r.opponents[0], r);
+        Game.Cross(r.car, r);
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.Equal(1, r.self.circleCount);
+        Assert.False(r.mode.isVictory());
+    }
+}
