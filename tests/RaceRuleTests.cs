@@ -3,6 +3,14 @@ using Xunit;
 
 public class RaceRuleTests
 {
+    /// <summary>The next frame ends the race, won or lost.</summary>
+    static void Ends(Scenes.Race r, bool won)
+    {
+        Host.Frame();
+        Assert.True(r.mode.isGameOver);
+        Assert.Equal(won, r.mode.isVictory());
+    }
+
     [Fact]
     public void ALapIsTimedFromTheStartSignalAndThePlaceCountsRunningCarsWithAsManyLaps()
     {
@@ -35,18 +43,14 @@ public class RaceRuleTests
         Host.Frame();
         Assert.False(r.mode.isGameOver);
         Game.Cross(r.car, r);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
-        Assert.True(r.mode.isVictory());
+        Ends(r, true);
 
         r = Game.Race(1, 1);
         Game.Cross(r.car, r);
         Game.Cross(r.opponents[2], r);
         Game.Cross(r.opponents[2], r);
         Game.Cross(r.car, r);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
-        Assert.False(r.mode.isVictory());
+        Ends(r, false);
     }
 
     [Fact]
@@ -57,9 +61,7 @@ public class RaceRuleTests
         r.mode.XianShi_ModeTime = 2;
         Host.Run(1);
         Game.Cross(r.car, r);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
-        Assert.True(r.mode.isVictory());
+        Ends(r, true);
 
         r = Game.Race(2, 2);
         r.mode.XianShi_ModeTime = 2;
@@ -114,16 +116,12 @@ public class RaceRuleTests
         PowerEngine.isDrifting = false;
         Game.Drive(r, 0.1f);
         Game.Cross(r.car, r);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
-        Assert.True(r.mode.isVictory());
+        Ends(r, true);
         Assert.True(r.mode.getDrift_ModeTime() > 120);
 
         r = Game.Race(4, 4);
         Game.Cross(r.car, r);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
-        Assert.False(r.mode.isVictory());
+        Ends(r, false);
     }
 
     [Fact]
@@ -133,9 +131,7 @@ public class RaceRuleTests
         Scenes.Race r = Game.Race(5, 5);
         Assert.Equal(1, r.self.mingCi);
         Game.Cross(r.car, r);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
-        Assert.True(r.mode.isVictory());
+        Ends(r, true);
 
         saveData.getInstance().setAICarValue(1);
         r = Game.Race(5, 1);
