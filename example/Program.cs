@@ -108,11 +108,15 @@ public static class Program
     static void Hud(Scenes.Race r)
     {
         NGUI_DATA_OutCar h = r.hud;
-        string sounds = string.Join(",", GameObject.FindGameObjectsWithTag("musiceffect").Select(s => s.name.Replace("(Clone)", "") + (s.name.StartsWith("Engine") ? " " + s.GetComponent<AudioSource>().volume.ToString("F2") : "")));
         Say("  speed " + h.m_Speed.text + ", place " + h.m_Rank[1].text + "/" + h.m_Rank[0].text + ", lap " + h.m_Round[1].text + "/" + h.m_Round[0].text
             + ", lap times " + h.m_Time[0].text + ":" + h.m_Time[1].text + " " + h.m_Time[2].text + ":" + h.m_Time[3].text
             + ", N2O " + h.m_N2OBar[0].fillAmount.ToString("F2") + "/" + h.m_N2OBar[1].fillAmount.ToString("F2")
-            + ", target " + h.TargetByMode[gameMode.game_Mode_num - 1].GetComponent<UILabel>().text + ", sounds [" + sounds + "]");
+            + ", target " + h.TargetByMode[gameMode.game_Mode_num - 1].GetComponent<UILabel>().text + ", sounds [" + Sounds() + "]");
+    }
+
+    static string Sounds()
+    {
+        return string.Join(",", GameObject.FindGameObjectsWithTag("musiceffect").Select(s => s.name.Replace("(Clone)", "") + (s.name.StartsWith("Engine") ? " " + s.GetComponent<AudioSource>().volume.ToString("F2") : "")));
     }
 
     static void PlayRace(int mode, int track, int slot)
@@ -169,15 +173,13 @@ public static class Program
         Say("  boost strip: cap " + r.power.Maxspeed + ", strip pool " + r.energy.energyVaule_extra.ToString("F1"));
         r.car.SendMessage("OnCollisionEnter", new Collision(r.leftSide));
         Host.Run(0.1f, physics);
-        Say("  side touch: drifting " + PowerEngine.isDrifting);
-        Hud(r);
+        Say("  side touch: sounds [" + Sounds() + "]");
         r.car.SendMessage("OnCollisionExit", new Collision(r.leftSide));
         for (int i = 0; i < 60 && !r.mode.isGameOver; i++)
         {
             Host.Run(2, physics);
-            if (i % 4 == 0) Hud(r);
+            if (i == 0) Hud(r);
         }
-        Hud(r);
         Say("  race over: laps " + r.self.circleCount + "/" + r.self.run_circle + ", place " + r.self.mingCi + ", brakes " + r.wheels[0].brakeTorque);
         NGUI_DATA_Settle settle = Scenes.Settle();
         Host.Frame();

@@ -31,7 +31,8 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 acceleration;
-        public static float GetAxis(string axisName) { return Host.axes.TryGetValue(axisName, out float v) ? v : 0; }
+        /// <summary>No axis device here: always 0.</summary>
+        public static float GetAxis(string axisName) { return 0; }
         public static bool GetKey(KeyCode key) { return Host.held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return Host.down.Contains(key); }
     }
