@@ -223,6 +223,7 @@ public static class Scenes
         r.countdown.index = new[] { Child("3", countdown.transform), Child("2", countdown.transform), Child("1", countdown.transform), Child("GO", countdown.transform) };
         GameObject mask = new GameObject("CameraMask");
         mask.tag = "cameramask";
+        mask.transform.position = new Vector3(0, 1000, 0);
         mask.AddComponent<UISprite>();
         mask.AddComponent<TweenAlpha>().from = 0;
         mask.AddComponent<BoxCollider>();
