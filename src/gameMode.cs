@@ -67,6 +67,13 @@ public class gameMode : MonoBehaviour {
             return;
         }
 
+        // A drift's distance counts once it ends, in every mode: the result screen shows it.
+        if (wasDrifting && !PowerEngine.isDrifting)
+        {
+            driftMeters += PowerEngine.driftdistance;
+        }
+        wasDrifting = PowerEngine.isDrifting;
+
         switch (game_Mode_num)
         {
             case 2:
@@ -93,15 +100,6 @@ public class gameMode : MonoBehaviour {
                         isGameOver = true;
                     }
                 }
-                break;
-
-            case 4:
-                // A drift's distance counts once it ends.
-                if (wasDrifting && !PowerEngine.isDrifting)
-                {
-                    driftMeters += PowerEngine.driftdistance;
-                }
-                wasDrifting = PowerEngine.isDrifting;
                 break;
 
             case 5:

@@ -16,13 +16,18 @@ public class SettleTests
     {
         saveData data = Game.Start();
         Scenes.Race r = Game.Race(1, 1);
+        Input.acceleration = new Vector3(-0.4f, 0, 0);
+        PowerEngine.isDrifting = true;
+        Game.Drive(r, 2);
+        r.car.SendMessage("OnCollisionEnter", new Collision(r.leftSide));
+        r.car.SendMessage("OnCollisionExit", new Collision(r.leftSide));
         r.self.circleCount = 2;
         r.self.mingCi = 2;
         r.mode.JingSu_ModeTarget = 2;
         r.self.gameRunTime = 125.4f;
         Host.Frame();
         NGUI_DATA_Settle settle = Settle();
-        Assert.Equal(new[] { "02", "05", "2" }, new[] { settle.runTime[0].text, settle.runTime[1].text, settle.Ranking_Num.text });
+        Assert.Equal(new[] { "02", "05", "2", "41" }, new[] { settle.runTime[0].text, settle.runTime[1].text, settle.Ranking_Num.text, settle.shiftMeters.text });
         Assert.True(settle.Victory.activeSelf && settle.m_WinFont.gameObject.activeSelf);
         Assert.False(settle.Failed.activeSelf);
         Assert.Equal("2000", settle.awardMoney.text);
