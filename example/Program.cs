@@ -122,8 +122,9 @@ public static class Program
     static void PlayRace(int mode, int track, int slot)
     {
         int level = data.getRoadLevel()[track, slot];
-        Say("== playGame: mode " + mode + ", track " + (track + 1) + " slot " + slot + ", level " + level);
+        data.setSelectMapID(track + 1);
         Scenes.Race r = Scenes.PlayGame(mode, level);
+        Say("== playGame: mode " + mode + ", " + data.applyRunaway.name + " slot " + slot + ", level " + level);
         // The level's own settings, as its scene would hold them.
         r.mode.targetLockLevel = slot < 3 ? new[] { track + 1, slot + 1 } : new[] { track + 2, 0 };
         r.mode.XianShi_ModeTime = 15;

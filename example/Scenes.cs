@@ -52,6 +52,8 @@ public static class Scenes
         }
         data.AI_car = new GameObject[3];
         for (int i = 0; i < 3; i++) data.AI_car[i] = Placeholder("AI_Car" + (i + 1), go.transform);
+        data.runaways = new GameObject[6];
+        for (int i = 0; i < 6; i++) data.runaways[i] = Placeholder("Track" + (i + 1), go.transform);
         go.AddComponent<audiocontrol>();
         return data;
     }
@@ -147,7 +149,7 @@ public static class Scenes
 
     public static readonly string[] Sounds = { "bmg_meun", "Engine_march", "tire_brake_concrete", "speed_Danqi", "crash_impact", "countdown_3", "countdown_2", "countdown_1", "countdown_go" };
 
-    /// <summary>Scene "playGame" for a mode and a level: the selected car, the track, the opponents, the rules, the camera, the countdown, the sounds and the HUD.</summary>
+    /// <summary>Scene "playGame" for a mode and a level: the selected car, the chosen track with its road, sides and finish line, the opponents, the rules, the camera, the countdown, the sounds and the HUD.</summary>
     public static Race PlayGame(int modeNum, int level)
     {
         Application.loadedLevelName = "playGame";
@@ -195,10 +197,13 @@ public static class Scenes
         r.car.AddComponent<changeSpeed>();
         r.car.SetActive(true);
 
-        r.road = Box("Road", "road", new Vector3(0, -0.5f, 0), new Vector3(12, 1, 10000));
-        r.leftSide = Box("LeftSide", "leftSide", new Vector3(-7, 1, 0), new Vector3(2, 4, 10000));
-        r.rightSide = Box("RightSide", "rightSide", new Vector3(7, 1, 0), new Vector3(2, 4, 10000));
-        r.finish = Box("FinishLine", "zhongdian", new Vector3(0, 1, 300), new Vector3(12, 4, 1));
+        data.setApplyRoad(data.getSelectMapID());
+        Transform track = ((GameObject)Object.Instantiate(data.applyRunaway)).transform;
+        track.gameObject.SetActive(true);
+        r.road = Box("Road", "road", new Vector3(0, -0.5f, 0), new Vector3(12, 1, 10000), track);
+        r.leftSide = Box("LeftSide", "leftSide", new Vector3(-7, 1, 0), new Vector3(2, 4, 10000), track);
+        r.rightSide = Box("RightSide", "rightSide", new Vector3(7, 1, 0), new Vector3(2, 4, 10000), track);
+        r.finish = Box("FinishLine", "zhongdian", new Vector3(0, 1, 300), new Vector3(12, 4, 1), track);
         r.finish.GetComponent<BoxCollider>().isTrigger = true;
         r.finish.layer = 2;
 
@@ -240,10 +245,11 @@ public static class Scenes
         return r;
     }
 
-    public static GameObject Box(string name, string tag, Vector3 position, Vector3 size)
+    public static GameObject Box(string name, string tag, Vector3 position, Vector3 size, Transform parent = null)
     {
         GameObject go = new GameObject(name);
         go.tag = tag;
+        go.transform.parent = parent;
         go.transform.position = position;
         go.AddComponent<BoxCollider>().size = size;
         return go;
