@@ -63,21 +63,34 @@ public static class Program
         Say("tilt chosen, sensitivity +2, volume -1: tilt " + data.getIsGravity() + ", sensitivity " + data.getDelicacy().ToString("F2") + ", volume " + data.getSoundVolume().ToString("F2") + ", music " + GlobalVariate.musicVolume.ToString("F2"));
 
         Say("== garage");
-        data.setSelectCarID(2);
+        int owned = data.getSelectCarID();
+        int car = Enumerable.Range(1, 6).FirstOrDefault(id => data.getCarLevel(id) < 0);
+        if (car > 0) data.setSelectCarID(car);
         NGUI_DATA_CarFactory garage = Scenes.Garage();
         Host.Frame();
-        Garage(garage, "car 2 not owned");
-        garage.BuyCar();
-        Garage(garage, "bought");
-        garage.carLevelUp();
-        Garage(garage, "upgrade 1");
+        Garage(garage, "car " + data.getSelectCarID());
+        if (garage.m_buyAndTakeIn[0].gameObject.activeSelf)
+        {
+            garage.BuyCar();
+            Garage(garage, "buy pressed");
+        }
+        if (Upgradable(garage))
+        {
+            garage.carLevelUp();
+            Garage(garage, "upgrade pressed");
+        }
         garage.m_propSet[1].value = true;
         garage.PropGoldCheck();
         Say("double coins item: " + data.getIsBuyTwoGolds() + ", coins " + data.getGolds());
-        garage.carLevelUp();
+        if (Upgradable(garage))
+        {
+            garage.carLevelUp();
+            Garage(garage, "upgrade pressed again");
+        }
         Host.Run(1);
-        Garage(garage, "upgrade 2 tried");
         Say("not-enough dialog alpha " + garage.m_notEnoughMoney.GetComponent<UISprite>().alpha.ToString("F1") + ", bought dialog alpha " + garage.m_buySuccess.GetComponent<UISprite>().alpha.ToString("F1"));
+        // The race takes a car the player owns: back to the one selected before if this one wasn't bought.
+        if (data.getCarLevel(data.getSelectCarID()) < 0) data.setSelectCarID(owned);
 
         Say("== exit panel");
         NGUI_Quit quit = Scenes.Quit();
@@ -96,10 +109,15 @@ public static class Program
         Host.Release(KeyCode.Escape);
     }
 
+    static bool Upgradable(NGUI_DATA_CarFactory g)
+    {
+        return g.m_conversionSet.Any(t => t.GetComponent<BoxCollider>().enabled);
+    }
+
     static void Garage(NGUI_DATA_CarFactory g, string step)
     {
         string[] lv = g.m_conversionSet.Select(t => t.transform.FindChild("Label-MoneyLV").GetComponent<UILabel>().text + (t.transform.FindChild("Sprite-Lock").gameObject.activeSelf ? "L" : "")).ToArray();
-        Say(step + ": " + g.m_CarName.text + " class " + g.m_carLevel.spriteName + ", stats " + string.Join("/", g.m_propertiesValue.Select(l => l.text))
+        Say(step + (g.m_buyAndTakeIn[0].gameObject.activeSelf ? " (not owned)" : " (owned)") + ": " + g.m_CarName.text + " class " + g.m_carLevel.spriteName + ", stats " + string.Join("/", g.m_propertiesValue.Select(l => l.text))
             + ", bars " + string.Join("/", g.m_properties.Select(b => b.value.ToString("F2"))) + ", next " + string.Join("/", g.m_upProperties.Select(b => b.value.ToString("F2")))
             + (g.m_buyCarMoney.gameObject.activeSelf ? ", price " + g.m_buyCarMoney.text : "") + ", upgrades " + string.Join(" ", lv)
             + ", coins " + data.getGolds() + ", levels " + Cars());
