@@ -74,19 +74,11 @@ public static class Program
             garage.BuyCar();
             Garage(garage, "buy pressed");
         }
-        if (Upgradable(garage))
-        {
-            garage.carLevelUp();
-            Garage(garage, "upgrade pressed");
-        }
+        Upgrade(garage, "upgrade pressed");
         garage.m_propSet[1].value = true;
         garage.PropGoldCheck();
         Say("double coins item: " + data.getIsBuyTwoGolds() + ", coins " + data.getGolds());
-        if (Upgradable(garage))
-        {
-            garage.carLevelUp();
-            Garage(garage, "upgrade pressed again");
-        }
+        Upgrade(garage, "upgrade pressed again");
         Host.Run(1);
         Say("not-enough dialog alpha " + garage.m_notEnoughMoney.GetComponent<UISprite>().alpha.ToString("F1") + ", bought dialog alpha " + garage.m_buySuccess.GetComponent<UISprite>().alpha.ToString("F1"));
         // The race takes a car the player owns: back to the one selected before if this one wasn't bought.
@@ -109,9 +101,12 @@ public static class Program
         Host.Release(KeyCode.Escape);
     }
 
-    static bool Upgradable(NGUI_DATA_CarFactory g)
+    /// <summary>Presses the next upgrade while the screen lets an upgrade toggle be clicked.</summary>
+    static void Upgrade(NGUI_DATA_CarFactory g, string step)
     {
-        return g.m_conversionSet.Any(t => t.GetComponent<BoxCollider>().enabled);
+        if (!g.m_conversionSet.Any(t => t.GetComponent<BoxCollider>().enabled)) return;
+        g.carLevelUp();
+        Garage(g, step);
     }
 
     static void Garage(NGUI_DATA_CarFactory g, string step)
