@@ -305,14 +305,20 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
     public void PropMaxCheck()
     {
 
-        // Called when the item toggle changes. Unticking adds the 5000 price back to the balance.
+        // Called when the item toggle changes. Unticking a bought item adds the 5000 price back and
+        // clears its flag.
         if (!m_propSet[0].GetComponent<UIToggle>().value)
         {
+            if (!saveData.getInstance().getIsBuyEnergy())
+            {
+                return;
+            }
             float golds = saveData.getInstance().getGolds();
 
             golds = golds + 5000;
 
             saveData.getInstance().setGlods(golds);
+            saveData.getInstance().setIsBuyEnergy(false);
 
             m_propSet[0].GetComponent<UIToggle>().value = false;
             return;
@@ -346,15 +352,21 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
     //领取双倍金币(双倍金币保存)
     public void PropGoldCheck()
     {
-        // Same pattern as PropMaxCheck at 15000: unticking adds the price back, ticking pays it.
+        // Same pattern as PropMaxCheck at 15000: unticking a bought item adds the price back,
+        // ticking pays it.
         if (!m_propSet[1].GetComponent<UIToggle>().value)
         {
+            if (!saveData.getInstance().getIsBuyTwoGolds())
+            {
+                return;
+            }
 
             float golds = saveData.getInstance().getGolds();
 
             golds = golds + 15000;
 
             saveData.getInstance().setGlods(golds);
+            saveData.getInstance().setIsBuyTwoGolds(false);
 
             m_propSet[1].GetComponent<UIToggle>().value = false;
 
@@ -388,11 +400,16 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
         // Same pattern at 10000, stored as the double-durability flag.
         if (!m_propSet[2].GetComponent<UIToggle>().value)
         {
+            if (!saveData.getInstance().getIsBuyTwoEnergy())
+            {
+                return;
+            }
             float golds = saveData.getInstance().getGolds();
 
             golds = golds + 10000;
 
             saveData.getInstance().setGlods(golds);
+            saveData.getInstance().setIsBuyTwoEnergy(false);
 
 
             m_propSet[2].GetComponent<UIToggle>().value = false;

@@ -88,6 +88,7 @@ public class GarageTests
         garage.m_propSet[1].value = false;
         garage.PropGoldCheck();
         Assert.Equal(15000, data.getGolds());
+        Assert.False(data.getIsBuyTwoGolds());
 
         data.setGlods(4000);
         data.setIsBuyEnergy(false);
@@ -98,5 +99,7 @@ public class GarageTests
         Assert.False(garage.m_propSet[0].value);
         Assert.False(data.getIsBuyEnergy());
         Assert.Equal(1, Alpha(garage.m_notEnoughMoney), 3);
+        garage.PropMaxCheck(); // NGUI calls it again for the toggle the refusal reset
+        Assert.Equal(4000, data.getGolds());
     }
 }
