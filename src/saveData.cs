@@ -203,9 +203,8 @@ public class saveData : MonoBehaviour
 		wwwREFIT=new WWW(_xmlPath_Refit);
 		wwwLevel=new WWW(_xmlPath_LEVEL);
 		wwwSystem=new WWW(_xmlPath_SYSTEM);
-		// The loop waits only on the system request. The other three are read right after, so
-		// their text may not have arrived yet.
-		while(!wwwSystem.isDone)
+		// The loop waits until all four requests are done.
+		while(!wwwSystem.isDone||!wwwREFIT.isDone||!wwwAI.isDone||!wwwLevel.isDone)
 		{
 			yield return wwwSystem;
 		}
@@ -319,18 +318,18 @@ public class saveData : MonoBehaviour
 							if(elementPlayer.Name=="position")
 							{
 								float x=0;float y=0;float z=0;
-								x=float.Parse(elementPlayer.Attributes["x"].Value);
-								y=float.Parse(elementPlayer.Attributes["y"].Value);
-								z=float.Parse(elementPlayer.Attributes["z"].Value);
+								x=(float)XmlConvert.ToDouble(elementPlayer.Attributes["x"].Value);
+								y=(float)XmlConvert.ToDouble(elementPlayer.Attributes["y"].Value);
+								z=(float)XmlConvert.ToDouble(elementPlayer.Attributes["z"].Value);
 								
 								carPoint=new Vector3(x,y,z);
 							}	
 							if(elementPlayer.Name=="rotation")
 							{
 								float x=0;float y=0;float z=0;
-								x=float.Parse(elementPlayer.Attributes["x"].Value);
-								y=float.Parse(elementPlayer.Attributes["y"].Value);
-								z=float.Parse(elementPlayer.Attributes["z"].Value);
+								x=(float)XmlConvert.ToDouble(elementPlayer.Attributes["x"].Value);
+								y=(float)XmlConvert.ToDouble(elementPlayer.Attributes["y"].Value);
+								z=(float)XmlConvert.ToDouble(elementPlayer.Attributes["z"].Value);
 								
 								carRotation=new Vector3(x,y,z);
 							}	
@@ -370,9 +369,9 @@ public class saveData : MonoBehaviour
 							case 3:      
 							case 4:   		
 							case 5:           
-							x=float.Parse(element.Attributes["x"].Value);
-						    y=float.Parse(element.Attributes["y"].Value);
-							z=float.Parse(element.Attributes["z"].Value);  
+							x=(float)XmlConvert.ToDouble(element.Attributes["x"].Value);
+						    y=(float)XmlConvert.ToDouble(element.Attributes["y"].Value);
+							z=(float)XmlConvert.ToDouble(element.Attributes["z"].Value);  
 								break;
 						}
 						
@@ -724,13 +723,13 @@ public class saveData : MonoBehaviour
 			case 2:
 				if(element.Name=="soundVolume")
 				{
-					element.InnerText=soundVolume.ToString();
+					element.InnerText=XmlConvert.ToString(soundVolume);
 				}
 				break;
 			case 3:
 				if(element.Name=="delicacy")
 				{
-					element.InnerText=delicacy.ToString();
+					element.InnerText=XmlConvert.ToString(delicacy);
 				}
 				break;
 			case 4:
@@ -742,7 +741,7 @@ public class saveData : MonoBehaviour
 			case 5:
 				if(element.Name=="golds")
 				{
-					element.InnerText=goldCount.ToString();
+					element.InnerText=XmlConvert.ToString(goldCount);
 				}
 				break;
 			case 6:
@@ -760,21 +759,21 @@ public class saveData : MonoBehaviour
 				break;
 			case 8:
 				if(element.Name=="leftdriftPosition"){
-					element.Attributes["x"].Value=(drift_N2OPosition[0,0]).ToString();
-					element.Attributes["y"].Value=(drift_N2OPosition[0,1]).ToString();
+					element.Attributes["x"].Value=XmlConvert.ToString(drift_N2OPosition[0,0]);
+					element.Attributes["y"].Value=XmlConvert.ToString(drift_N2OPosition[0,1]);
 				}
 				if(element.Name=="rightdriftPosition"){
-					element.Attributes["x"].Value=(drift_N2OPosition[1,0]).ToString();
-					element.Attributes["y"].Value=(drift_N2OPosition[1,1]).ToString();				
+					element.Attributes["x"].Value=XmlConvert.ToString(drift_N2OPosition[1,0]);
+					element.Attributes["y"].Value=XmlConvert.ToString(drift_N2OPosition[1,1]);				
 				}
 				
 				if(element.Name=="leftN2OPosition"){
-					element.Attributes["x"].Value=(drift_N2OPosition[2,0]).ToString();
-					element.Attributes["y"].Value=(drift_N2OPosition[2,1]).ToString();					
+					element.Attributes["x"].Value=XmlConvert.ToString(drift_N2OPosition[2,0]);
+					element.Attributes["y"].Value=XmlConvert.ToString(drift_N2OPosition[2,1]);					
 				}
 				if(element.Name=="rightN2OPosition"){
-					element.Attributes["x"].Value=(drift_N2OPosition[3,0]).ToString();
-					element.Attributes["y"].Value=(drift_N2OPosition[3,1]).ToString();					
+					element.Attributes["x"].Value=XmlConvert.ToString(drift_N2OPosition[3,0]);
+					element.Attributes["y"].Value=XmlConvert.ToString(drift_N2OPosition[3,1]);					
 				}
 				break;
 			case 9:

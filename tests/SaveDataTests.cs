@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,7 @@ public class SaveDataTests
     {
         string folder = Game.NewFolder();
         saveData data = Game.Start(folder);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device that writes a decimal comma
         data.setIsGravity(false);
         data.setSoundVolume(0.4f);
         data.setDelicacy(2.4f);
@@ -63,12 +65,14 @@ public class SaveDataTests
         Assert.Equal(1, data.getHelpTipNum(2));
         Assert.Equal(new[] { 0, 0, 1, 1, 1, 1 }, data.getMaxLevelIsLock());
         Assert.Equal(1, data.getHelpTipNumber());
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]
     public void SetAICarValueReadsTheLevelsRaceSetup()
     {
         saveData data = Game.Start();
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         data.setAICarValue(1);
         Assert.Equal(2, data.getGameCircle());
         Assert.Equal(2, AI_power.gameCirle);
@@ -78,6 +82,7 @@ public class SaveDataTests
         Assert.Equal(new Vector3(3, 0.5f, -18), data.carPoint);
         Assert.Equal(data.AI_car, data.applyAICar);
         Assert.Equal(175, data.AI_Car_Speed[1, 0]);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]
