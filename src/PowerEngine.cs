@@ -308,9 +308,12 @@ public class PowerEngine : MonoBehaviour {
                 Wheel_Front[0].brakeTorque = Wheel_Front[0].motorTorque * 0.85f;
                 Wheel_Front[1].brakeTorque = Wheel_Front[1].motorTorque * 0.85f;
             }
-        }else if(currentspeed>_Maxspeed)//此時到達了最大速度 阻力=運行路面摩擦阻力和空氣阻力
+        }else if(currentspeed>=_Maxspeed)//此時到達了最大速度 阻力=運行路面摩擦阻力和空氣阻力
         {
+            // Run is skipped at the limit, so the torque it left on the driven wheels is cut here.
             EngineTorgue = 0;
+            Wheel_Front[0].motorTorque = EngineTorgue;
+            Wheel_Front[1].motorTorque = EngineTorgue;
             rigidbody.drag = 0.5f;
         }
        
@@ -652,7 +655,7 @@ public class PowerEngine : MonoBehaviour {
 
             if (rayInfo.collider.tag == "rightSide" || rayInfo.collider.tag == "leftSide")
             {
-                this.transform.Translate(this.transform.up * 2f * Time.deltaTime);
+                this.transform.Translate(Vector3.up * 2f * Time.deltaTime);
             }
         }
         else

@@ -22,6 +22,8 @@ public class CarTests
         Assert.Equal(161.25f, r.wheels[0].motorTorque, 2);
         Game.Drive(r, 0.1f, 2000);
         Assert.Equal(200, r.power.currentspeed);
+        Assert.Equal(0, r.wheels[0].motorTorque); // at top speed the engine is cut and drag slows the car
+        Assert.Equal(0.5f, r.car.GetComponent<Rigidbody>().drag);
 
         r.mode.isGameOver = true;
         float brake = r.wheels[0].brakeTorque;
