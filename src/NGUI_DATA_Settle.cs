@@ -41,7 +41,8 @@ public class NGUI_DATA_Settle : MonoBehaviour {
  
         // Rounded to whole seconds first: e.g. 125.4 s gives minute 2 and second 5, shown as 02 and
         // 05, and 59.6 s gives 01 and 00.
-        float time_m = (int)(self.gameRunTime + 0.5f) / 60.0f;
+        int runSeconds = (int)(self.gameRunTime + 0.5f);
+        float time_m = runSeconds / 60.0f;
 
         int minute = (int)time_m;
 
@@ -50,7 +51,7 @@ public class NGUI_DATA_Settle : MonoBehaviour {
         {
             runTime[0].text = "0" + minute.ToString();
         }
-        float second = (int)(self.gameRunTime + 0.5f) - minute * 60;
+        float second = runSeconds - minute * 60;
         runTime[1].text = second.ToString("F0");
         if (second < 10.0f)
         {
