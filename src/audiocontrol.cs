@@ -38,7 +38,7 @@ public class audiocontrol : MonoBehaviour
 	{
 		// Recording the level that is already loaded means SenceEnter only reacts to later level
 		// changes, so the starting scene stays at the inspector value.
-		previousSence = Application.loadedLevelName.ToString();		
+		previousSence = Application.loadedLevelName;		
 	}
 		
 	private void test(GameObject go)
@@ -69,9 +69,9 @@ public class audiocontrol : MonoBehaviour
 	{
 		// Only runs on a level change; a level name other than the three matched ones keeps the
 		// previous scene value.
-		if (previousSence != Application.loadedLevelName.ToString())
+		if (previousSence != Application.loadedLevelName)
 		{
-			previousSence = Application.loadedLevelName.ToString();
+			previousSence = Application.loadedLevelName;
 			if (previousSence == "playGame")
 			{
 				_currentsence = CurrentSence.gameplaying;
@@ -138,8 +138,8 @@ public class audiocontrol : MonoBehaviour
 		}
 		else
 		{
-			AudioSource tireSound = GameObject.Find("bmg_meun(Clone)").GetComponent<AudioSource>();
-			tireSound.volume = saveData.getInstance().getSoundVolume();
+			AudioSource backgroundSound = GameObject.Find("bmg_meun(Clone)").GetComponent<AudioSource>();
+			backgroundSound.volume = saveData.getInstance().getSoundVolume();
 		}
 
 	}
@@ -153,12 +153,12 @@ public class audiocontrol : MonoBehaviour
 		}
 		else
 		{
-			AudioSource tireSound = GameObject.Find("Engine_march(Clone)").GetComponent<AudioSource>();
+			AudioSource engineSound = GameObject.Find("Engine_march(Clone)").GetComponent<AudioSource>();
 			// Engine volume rises smoothly from silent to the saved volume as speed goes from 0 to
 			// half of the max speed, e.g. with a max of 200, a speed of 100 or more plays at full
 			// volume.
-			tireSound.volume = Mathf.SmoothStep(0,saveData.getInstance().getSoundVolume(),PowerEngine.getInstance().currentspeed/(PowerEngine._Maxspeed/2f));
-			tireSound.loop = true;
+			engineSound.volume = Mathf.SmoothStep(0,saveData.getInstance().getSoundVolume(),PowerEngine.getInstance().currentspeed/(PowerEngine._Maxspeed/2f));
+			engineSound.loop = true;
 		}
 
 	}
@@ -199,9 +199,9 @@ public class audiocontrol : MonoBehaviour
 			}
 			else
 			{
-				AudioSource tireSound = GameObject.Find("speed_Danqi(Clone)").GetComponent<AudioSource>();
-				tireSound.volume = saveData.getInstance().getSoundVolume();
-				tireSound.loop = false;
+				AudioSource n2oSound = GameObject.Find("speed_Danqi(Clone)").GetComponent<AudioSource>();
+				n2oSound.volume = saveData.getInstance().getSoundVolume();
+				n2oSound.loop = false;
 			}
 		}
 		else
@@ -222,9 +222,9 @@ public class audiocontrol : MonoBehaviour
 			}
 			else
 			{
-				AudioSource tireSound = GameObject.Find("crash_impact(Clone)").GetComponent<AudioSource>();
-				tireSound.volume = saveData.getInstance().getSoundVolume();
-				tireSound.loop = false;
+				AudioSource impactSound = GameObject.Find("crash_impact(Clone)").GetComponent<AudioSource>();
+				impactSound.volume = saveData.getInstance().getSoundVolume();
+				impactSound.loop = false;
 			}
 		}
 		else
@@ -252,36 +252,36 @@ public class audiocontrol : MonoBehaviour
 			if (GameObject.Find("countdown_3(Clone)") == null)
 			{
 
-				AudioSource tireSound =((GameObject)Instantiate(Resources.Load("countdown_3"))).GetComponent<AudioSource>();
-				tireSound.volume = saveData.getInstance().getSoundVolume();
-				tireSound.loop = false;
+				AudioSource countdownSound =((GameObject)Instantiate(Resources.Load("countdown_3"))).GetComponent<AudioSource>();
+				countdownSound.volume = saveData.getInstance().getSoundVolume();
+				countdownSound.loop = false;
 			}
 		}
 		else if (_time >= 7&& _time < 9)
 		{
 			if (GameObject.Find("countdown_2(Clone)") == null)
 			{
-				AudioSource tireSound = ((GameObject)Instantiate(Resources.Load("countdown_2"))).GetComponent<AudioSource>();
-				tireSound.volume = saveData.getInstance().getSoundVolume();
-				tireSound.loop = false;
+				AudioSource countdownSound = ((GameObject)Instantiate(Resources.Load("countdown_2"))).GetComponent<AudioSource>();
+				countdownSound.volume = saveData.getInstance().getSoundVolume();
+				countdownSound.loop = false;
 			}
 		}
 		else if (_time >= 9 && _time < 11)
 		{
 			if (GameObject.Find("countdown_1(Clone)") == null)
 			{
-				AudioSource tireSound = ((GameObject)Instantiate(Resources.Load("countdown_1"))).GetComponent<AudioSource>();
-				tireSound.volume = saveData.getInstance().getSoundVolume();
-				tireSound.loop = false;
+				AudioSource countdownSound = ((GameObject)Instantiate(Resources.Load("countdown_1"))).GetComponent<AudioSource>();
+				countdownSound.volume = saveData.getInstance().getSoundVolume();
+				countdownSound.loop = false;
 			}
 		}
 		else if (_time >= 11 && _time < 13)
 		{
 			if (GameObject.Find("countdown_go(Clone)") == null)
 			{
-				AudioSource tireSound = ((GameObject)Instantiate(Resources.Load("countdown_go"))).GetComponent<AudioSource>();
-				tireSound.volume = saveData.getInstance().getSoundVolume();
-				tireSound.loop = false;
+				AudioSource countdownSound = ((GameObject)Instantiate(Resources.Load("countdown_go"))).GetComponent<AudioSource>();
+				countdownSound.volume = saveData.getInstance().getSoundVolume();
+				countdownSound.loop = false;
 			}
 		}
 	}
