@@ -48,7 +48,7 @@ public class saveData : MonoBehaviour
 	public int[,] AI_Car_N2O;
 	public bool isBossLevel;
 	public int[] CarPath;
-	bool isBuyEnergy;
+	bool isBuyTwoEnergy;
 	bool isFillupN2O;
 	bool isBuyTwoGolds;
 	
@@ -978,12 +978,12 @@ public class saveData : MonoBehaviour
 	
 	public void setIsBuyTwoEnergy(bool flag)
 	{
-		isBuyEnergy=flag;
+		isBuyTwoEnergy=flag;
 	}
 	
 	public bool getIsBuyTwoEnergy()
 	{
-		return isBuyEnergy;
+		return isBuyTwoEnergy;
 	}
 	
 	public void setIsBuyTwoGolds(bool flag)
