@@ -96,8 +96,8 @@ public class PowerEngine : MonoBehaviour {
     public float wheel_Min_asymptote=50;//輪地最小摩擦系數
     public float wheel_Min_extremum=100;
     public float driftscale;
-    float _swtich_drifting_time;
-    WheelFrictionCurve wfc_test;
+    float _switch_drifting_time;
+    WheelFrictionCurve wfc_forward;
     #endregion
 
     //獲取漂移距離參數
@@ -176,16 +176,7 @@ public class PowerEngine : MonoBehaviour {
          // It keeps its last value after a drift until _startDriftpos is zero again.
          if (_startDriftpos!=Vector3.zero&&isDrifting)//開始漂移了之後有個起始位置
          {
-             float df = Vector3.Distance(_startDriftpos, this.transform.position);
-             //往這個方向
-             if (df < Vector3.Distance(_startDriftpos, this.transform.position))
-             {
-                 driftdistance = Vector3.Distance(_startDriftpos, this.transform.position);
-             }
-             else
-             {
-                 driftdistance = df;
-             }
+             driftdistance = Vector3.Distance(_startDriftpos, this.transform.position);
          }
          if (_startDriftpos==Vector3.zero && !isDrifting)
          {
@@ -343,8 +334,8 @@ public class PowerEngine : MonoBehaviour {
         Mass2down();
         ShiftGear();
         
-        t1 = (float)Maxspeed * -ac.Evaluate((float)currentspeed / (float)Maxspeed);
-        t2 = Mathf.Lerp(-_accelerateScale, 0, ac.Evaluate((float)currentspeed / (float)Maxspeed));
+        t1 = Maxspeed * -ac.Evaluate((float)currentspeed / Maxspeed);
+        t2 = Mathf.Lerp(-_accelerateScale, 0, ac.Evaluate((float)currentspeed / Maxspeed));
 
         for (int i = 0; i < 2; i++)
         {
@@ -367,13 +358,13 @@ public class PowerEngine : MonoBehaviour {
         {
             // Below 700 rpm, torque is fixed at the first gear value plus boost. GearRatio needs
             // at least one element.
-            EngineTorgue = (float)GearRatio[0] + _speedupScale;
+            EngineTorgue = GearRatio[0] + _speedupScale;
         }
         else
         {
             // Above 700 rpm, torque eases from GearRatio[0] toward 80 (each plus boost) as the
             // curve ac of the speed fraction goes from 0 to 1.
-            EngineTorgue = Mathf.SmoothStep(GearRatio[0] + _speedupScale, 80 + _speedupScale, ac.Evaluate((float)currentspeed / (float)Maxspeed));
+            EngineTorgue = Mathf.SmoothStep(GearRatio[0] + _speedupScale, 80 + _speedupScale, ac.Evaluate((float)currentspeed / Maxspeed));
         }
     }
 
@@ -416,11 +407,11 @@ public class PowerEngine : MonoBehaviour {
 
     void wfc_initialize()
     {
-        wfc_test.extremumSlip = 1;
-        wfc_test.extremumValue = 800;
-        wfc_test.asymptoteSlip = 2;
-        wfc_test.asymptoteValue = 400;
-        wfc_test.stiffness = 1;//刚度系数
+        wfc_forward.extremumSlip = 1;
+        wfc_forward.extremumValue = 800;
+        wfc_forward.asymptoteSlip = 2;
+        wfc_forward.asymptoteValue = 400;
+        wfc_forward.stiffness = 1;//刚度系数
     }
 
     void BrakeOrDrift(float key_AD)
@@ -454,15 +445,12 @@ public class PowerEngine : MonoBehaviour {
 
     void UpdateFriction(float key_AD, float key_WS)
     {
-        bool _dg = true;
-
         BrakeOrDrift(key_AD);
-        float tt = 0;
-        int i,j;
+        int j;
 
 
         /// 在这里进行了速度离心的转换
-        tt = Mathf.Abs(base.transform.InverseTransformDirection(base.rigidbody.velocity).x * base.transform.InverseTransformDirection(base.rigidbody.velocity).x);
+        float sidewaysSpeedSquared = Mathf.Abs(base.transform.InverseTransformDirection(base.rigidbody.velocity).x * base.transform.InverseTransformDirection(base.rigidbody.velocity).x);
 
         wfc.extremumSlip = 1;
         wfc.asymptoteSlip = 2;
@@ -481,7 +469,7 @@ public class PowerEngine : MonoBehaviour {
                 _currentsteer = 0;
             }
             // Steer range narrows with speed. With the tilt values 9 and 2, half speed gives 5.5.
-            _steerAngle = Mathf.Lerp(_steer_max, _steer_min, (float)currentspeed / (float)Maxspeed);
+            _steerAngle = Mathf.Lerp(_steer_max, _steer_min, (float)currentspeed / Maxspeed);
             wfc.extremumValue=wheel_extremum;
             wfc.asymptoteValue=wheel_asymptote;
             for ( j = 0; j < 2; j++)
@@ -492,7 +480,7 @@ public class PowerEngine : MonoBehaviour {
                 Wheel_Front[j].forwardFriction = wfc;
             }
         }
-        else if (isdrifting == _dg)
+        else if (isdrifting)
         {
               drifttime += Time.deltaTime;
               // The start position is recorded once as each drift begins.
@@ -504,13 +492,13 @@ public class PowerEngine : MonoBehaviour {
               
 
               // Sideways grip falls as sideways speed rises, within the min and max limits.
-              wfc.extremumValue = Mathf.Clamp(wheel_extremum-tt, wheel_Min_extremum,wheel_extremum);
-              wfc.asymptoteValue = Mathf.Clamp(wheel_asymptote-tt,wheel_Min_asymptote, wheel_asymptote);
+              wfc.extremumValue = Mathf.Clamp(wheel_extremum-sidewaysSpeedSquared, wheel_Min_extremum,wheel_extremum);
+              wfc.asymptoteValue = Mathf.Clamp(wheel_asymptote-sidewaysSpeedSquared,wheel_Min_asymptote, wheel_asymptote);
 
             
               // Forward grip rises instead, between 800 and 1200 and between 400 and 800.
-              wfc_test.extremumValue = Mathf.Clamp(wheel_extremum+tt, 800, 1200);
-              wfc_test.asymptoteValue = Mathf.Clamp(wheel_asymptote+tt,400, 800);
+              wfc_forward.extremumValue = Mathf.Clamp(wheel_extremum+sidewaysSpeedSquared, 800, 1200);
+              wfc_forward.asymptoteValue = Mathf.Clamp(wheel_asymptote+sidewaysSpeedSquared,400, 800);
 
 
             //this.wheel_extremum & wheel_asymptote解决线性问题
@@ -518,9 +506,9 @@ public class PowerEngine : MonoBehaviour {
               for ( j = 0; j < 2; j++)
             {
                 Wheel_Near[j].sidewaysFriction = wfc;
-                Wheel_Near[j].forwardFriction = wfc_test;
+                Wheel_Near[j].forwardFriction = wfc_forward;
                 Wheel_Front[j].sidewaysFriction = wfc;
-                Wheel_Front[j].forwardFriction = wfc_test;
+                Wheel_Front[j].forwardFriction = wfc_forward;
             }
             //解决漂移距离结算问题
              if (Wheel_Front[0].rpm == 0)
@@ -534,8 +522,8 @@ public class PowerEngine : MonoBehaviour {
              {
                  // The drift ends after steering stays at zero for more than 0.25 s. Any steering
                  // input restarts the timer.
-                 _swtich_drifting_time += Time.deltaTime;
-                 if (_swtich_drifting_time > 0.25f)
+                 _switch_drifting_time += Time.deltaTime;
+                 if (_switch_drifting_time > 0.25f)
                  {
                      //记录此时的距离
                      _enddriftpos = this.transform.position;
@@ -545,7 +533,7 @@ public class PowerEngine : MonoBehaviour {
              }
              else
              {
-                 _swtich_drifting_time = 0;
+                 _switch_drifting_time = 0;
              }
         }
     }
@@ -557,11 +545,10 @@ public class PowerEngine : MonoBehaviour {
     {
        
             //仅判断一边车体的wheel 就可以了
-            float a = (rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude + rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude) / 2;
-            float b = a * 3;
+            float wheelSpeed = (rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude + rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude) / 2;
             // 9.549296 is 60/2π, converting rad/s to rpm. The sign follows whether the car moves
             // forward or backward locally.
-            float c = b * 9.549296f * (transform.InverseTransformDirection(rigidbody.velocity).z > 0 ? 1 : -1);
+            float wheelRpm = wheelSpeed * 3 * 9.549296f * (transform.InverseTransformDirection(rigidbody.velocity).z > 0 ? 1 : -1);
 
             if (isDrifting)
             {
@@ -570,8 +557,8 @@ public class PowerEngine : MonoBehaviour {
                 Wheels[0].transform.rotation = Wheels[0].transform.parent.rotation * Quaternion.Euler(RotationValue, 30f * -key_AD, 0);
                 Wheels[1].transform.rotation = Wheels[1].transform.parent.rotation * Quaternion.Euler(RotationValue, 30f * -key_AD, 0);
 
-                Wheels[2].transform.rotation = Wheels[2].transform.parent.rotation * Quaternion.Euler(0, 0, 0);
-                Wheels[3].transform.rotation = Wheels[3].transform.parent.rotation * Quaternion.Euler(0, 0, 0);
+                Wheels[2].transform.rotation = Wheels[2].transform.parent.rotation * Quaternion.identity;
+                Wheels[3].transform.rotation = Wheels[3].transform.parent.rotation * Quaternion.identity;
             }
             else
             {
@@ -580,7 +567,7 @@ public class PowerEngine : MonoBehaviour {
                 Wheels[2].transform.rotation = Wheels[2].transform.parent.rotation * Quaternion.Euler(RotationValue, 0, 0);
                 Wheels[3].transform.rotation = Wheels[3].transform.parent.rotation * Quaternion.Euler(RotationValue, 0, 0);
             }
-            RotationValue += c * 3 * Time.deltaTime;
+            RotationValue += wheelRpm * 3 * Time.deltaTime;
        
     }
 
@@ -593,7 +580,7 @@ public class PowerEngine : MonoBehaviour {
     /// </summary>
     void SpaceWorld_Ydown_Power()
     {
-        rigidbody.AddForce(Vector3.down * rigidbody.mass * ((float)currentspeed / (float)Maxspeed), ForceMode.Impulse);
+        rigidbody.AddForce(Vector3.down * rigidbody.mass * ((float)currentspeed / Maxspeed), ForceMode.Impulse);
     }
 
 
@@ -714,14 +701,14 @@ public class PowerEngine : MonoBehaviour {
         js = new JointSpring();
         // Spring stiffness goes from 9500 at rest to 19000 at Maxspeed. The loop indexes
         // Wheel_Near by the length of Wheel_Front.
-        js.spring = 9500 + (9500 * (float)currentspeed / (float)Maxspeed);
+        js.spring = 9500 + (9500 * (float)currentspeed / Maxspeed);
         js.damper = 500;
         for (int i=0;i<Wheel_Front.Length;i++)
         {
             // Each wheel gets a downward force of mass × speed fraction, which grows to the full
             // mass at Maxspeed.
-            rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / (float)Maxspeed)), Wheel_Front[i].transform.position);
-            rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / (float)Maxspeed)), Wheel_Near[i].transform.position);
+            rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / Maxspeed)), Wheel_Front[i].transform.position);
+            rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / Maxspeed)), Wheel_Near[i].transform.position);
 
             Wheel_Front[i].suspensionSpring = js;
             Wheel_Near[i].suspensionSpring = js;
@@ -747,7 +734,7 @@ public class PowerEngine : MonoBehaviour {
  
     bool IsPerfect(float _time)//根据计时如果计时时间到后 那么说明最佳
     {
-        return _time >= _perfect_RuningTime ? true : false;
+        return _time >= _perfect_RuningTime;
     }
 
     public static class LevelUpValue
