@@ -66,7 +66,6 @@ public class energyControl : MonoBehaviour
 	void Start()
 	{
 	    start_lose_energy = 10;
-		blueParticleSystem = new ParticleSystem[2];
 		scalewidth = Screen.width / screenwidth;
 		scaleheight = Screen.height / screenheight;
 		blueParticleSystem = gameObject.GetComponentsInChildren<ParticleSystem>();
@@ -226,7 +225,7 @@ public class energyControl : MonoBehaviour
 
             // One drift pickup is given each time drift distance passes the next whole unit,
             // capped at energyNum.
-            if (PowerEngine.driftdistance >= 1 * driftCount)
+            if (PowerEngine.driftdistance >= driftCount)
             {
                 energy_Value += danqi_shouji_Piaoyi_Value;
                 if (energy_Value > energyNum)
@@ -368,9 +367,7 @@ public class energyControl : MonoBehaviour
 		        SmoothFollow.resumeCammeraDistane();
 		        camera_time += Time.deltaTime;
 		        SmoothFollow.camerafeild = Mathf.Lerp(SmoothFollow.camerafeild, 70, camera_time);
-		        {
-		            PowerEngine._speedupScale = 0;
-		        }
+		        PowerEngine._speedupScale = 0;
 		        // The base cap is restored only once speed has fallen back to it and no strip is
 		        // active, so the car is not cut down abruptly.
 		        if (power.currentspeed <= PowerEngine._Maxspeed && !isJiaSuDai)
@@ -393,7 +390,7 @@ public class energyControl : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.collider.tag == "energy_Yellow")
+		if (other.tag == "energy_Yellow")
 		{
 			energy_Value += danqi_shouji_Road_Yellow_Value;
 			if (energy_Value > energyNum)
@@ -406,10 +403,10 @@ public class energyControl : MonoBehaviour
                     first_Click_Energy_Value = energy_Value;
 			    }
 			}
-			Destroy(other.collider.gameObject);
+			Destroy(other.gameObject);
 
 		}
-		if (other.collider.tag == "energy_Blue")
+		if (other.tag == "energy_Blue")
 		{
 			
 			energy_Value += danqi_shouji_Road_Blue_Value;
@@ -421,9 +418,9 @@ public class energyControl : MonoBehaviour
                     first_Click_Energy_Value = energy_Value;
                 }
 			}
-			Destroy(other.collider.gameObject);
+			Destroy(other.gameObject);
 		}
-		if (other.collider.tag=="jiasudai")
+		if (other.tag=="jiasudai")
 		{
             startExtraSpeedUp();
 			
