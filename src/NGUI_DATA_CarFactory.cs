@@ -92,7 +92,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
 
             // Index 8 of the level-0 entry is the purchase price. BuyCar parses this label back,
             // so it must stay a plain integer.
-            m_buyCarMoney.GetComponent<UILabel>().text = saveData.getInstance().getShowCar(currentCarId,0)[8].ToString();
+            m_buyCarMoney.text = saveData.getInstance().getShowCar(currentCarId,0)[8].ToString();
         }
         else
         {
@@ -189,7 +189,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
         // conversionId, can be clicked, and at level 5 none can.
         if (conversionId > 0)
         {
-            m_conversionSet[conversionId - 1].GetComponent<UIToggle>().value = true;
+            m_conversionSet[conversionId - 1].value = true;
 
             for (int i = 0; i < conversionId; i++)
             {
@@ -224,7 +224,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
                 return;
             }
 
-            m_conversionSet[0].GetComponent<UIToggle>().value = false;
+            m_conversionSet[0].value = false;
 
             (m_conversionSet[0].transform.FindChild("Sprite-Lock")).gameObject.SetActive(false);
 
@@ -307,7 +307,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
 
         // Called when the item toggle changes. Unticking a bought item adds the 5000 price back and
         // clears its flag.
-        if (!m_propSet[0].GetComponent<UIToggle>().value)
+        if (!m_propSet[0].value)
         {
             if (!saveData.getInstance().getIsBuyEnergy())
             {
@@ -320,7 +320,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
             saveData.getInstance().setGlods(golds);
             saveData.getInstance().setIsBuyEnergy(false);
 
-            m_propSet[0].GetComponent<UIToggle>().value = false;
+            m_propSet[0].value = false;
             return;
         }
 
@@ -333,7 +333,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
             // The toggle and the stored flag follow the payment result, not the tap.
             saveData.getInstance().setIsBuyEnergy(false);
 
-            m_propSet[0].GetComponent<UIToggle>().value = false;
+            m_propSet[0].value = false;
 
         }
         else
@@ -341,7 +341,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
             //弹出对话框（提醒购买成功）
             BuySuccess();
 
-            m_propSet[0].GetComponent<UIToggle>().value = true;
+            m_propSet[0].value = true;
 
             saveData.getInstance().setIsBuyEnergy(true);
         }
@@ -354,7 +354,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
     {
         // Same pattern as PropMaxCheck at 15000: unticking a bought item adds the price back,
         // ticking pays it.
-        if (!m_propSet[1].GetComponent<UIToggle>().value)
+        if (!m_propSet[1].value)
         {
             if (!saveData.getInstance().getIsBuyTwoGolds())
             {
@@ -368,7 +368,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
             saveData.getInstance().setGlods(golds);
             saveData.getInstance().setIsBuyTwoGolds(false);
 
-            m_propSet[1].GetComponent<UIToggle>().value = false;
+            m_propSet[1].value = false;
 
             return;
         }
@@ -380,14 +380,14 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
 
             saveData.getInstance().setIsBuyTwoGolds(false);
 
-            m_propSet[1].GetComponent<UIToggle>().value = false;
+            m_propSet[1].value = false;
         }
         else
         {
             //弹出对话框（提醒购买成功）
             BuySuccess();
 
-            m_propSet[1].GetComponent<UIToggle>().value = true;
+            m_propSet[1].value = true;
 
             saveData.getInstance().setIsBuyTwoGolds(true);
         }
@@ -398,7 +398,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
     {
 
         // Same pattern at 10000, stored as the double-durability flag.
-        if (!m_propSet[2].GetComponent<UIToggle>().value)
+        if (!m_propSet[2].value)
         {
             if (!saveData.getInstance().getIsBuyTwoEnergy())
             {
@@ -412,7 +412,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
             saveData.getInstance().setIsBuyTwoEnergy(false);
 
 
-            m_propSet[2].GetComponent<UIToggle>().value = false;
+            m_propSet[2].value = false;
             return;
         }
 
@@ -423,7 +423,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
 
             saveData.getInstance().setIsBuyTwoEnergy(false);
 
-            m_propSet[2].GetComponent<UIToggle>().value = false;
+            m_propSet[2].value = false;
 
         }
         else
@@ -431,7 +431,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
             //弹出对话框（提醒购买成功）
             BuySuccess();
 
-            m_propSet[2].GetComponent<UIToggle>().value = true;
+            m_propSet[2].value = true;
 
             saveData.getInstance().setIsBuyTwoEnergy(true);
         }
