@@ -21,7 +21,7 @@ public class NGUI_DATA_Hall : MonoBehaviour {
 
         Debug.Log("car----------->" + useCar);
         //设置旋转的车头
-        carInCenter.Rotate(Vector3.up * 60.0f * (float)(useCar-1));
+        carInCenter.Rotate(Vector3.up * 60.0f * (useCar-1));
 
 	}
 }

@@ -80,7 +80,7 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
         gameModeNum = gameMode.game_Mode_num;
 
         // Mode numbers run 1 to 5, so mode n uses TargetByMode[n-1].
-        TargetByMode[gameModeNum - 1].gameObject.SetActive(true);
+        TargetByMode[gameModeNum - 1].SetActive(true);
 
         //刷新模式靠近终点的显示信息
         ReFreashTargetState();
@@ -221,13 +221,13 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
         // e*0.0028+0.36. E.g. 0 gives 0.36, 100 gives 0.64, and 150 gives 0.5 on the second bar.
         if (haveEnergy > 100)
         {
-            m_N2OBar[0].GetComponent<UITexture>().fillAmount = 1.0f;
-            m_N2OBar[1].GetComponent<UITexture>().fillAmount = (haveEnergy - 100) * 0.0028f + 0.36f;
+            m_N2OBar[0].fillAmount = 1.0f;
+            m_N2OBar[1].fillAmount = (haveEnergy - 100) * 0.0028f + 0.36f;
         }
         else
         {
-            m_N2OBar[0].GetComponent<UITexture>().fillAmount = haveEnergy * 0.0028f + 0.36f;
-            m_N2OBar[1].GetComponent<UITexture>().fillAmount = 0.0f;
+            m_N2OBar[0].fillAmount = haveEnergy * 0.0028f + 0.36f;
+            m_N2OBar[1].fillAmount = 0.0f;
         }
 
     }
@@ -343,15 +343,10 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
     {
 
         //管理缓存更新
-        float[] leftN2O = new float[2];
-        float[] rightN2O = new float[2];
-        float[] leftDrift = new float[2];
-        float[] rightDrift = new float[2];
-
-        leftN2O = saveData.getInstance().getLeftN2OPosition();
-        rightN2O = saveData.getInstance().getRightN2OPosition();
-        leftDrift = saveData.getInstance().getLeftDriftPosition();
-        rightDrift = saveData.getInstance().getRightDriftPosition();
+        float[] leftN2O = saveData.getInstance().getLeftN2OPosition();
+        float[] rightN2O = saveData.getInstance().getRightN2OPosition();
+        float[] leftDrift = saveData.getInstance().getLeftDriftPosition();
+        float[] rightDrift = saveData.getInstance().getRightDriftPosition();
 
         // Buttons and their sprites share a position. Index order is left N2O, right N2O, left
         // drift, right drift.

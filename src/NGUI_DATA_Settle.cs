@@ -42,9 +42,7 @@ public class NGUI_DATA_Settle : MonoBehaviour {
         // Rounded to whole seconds first: e.g. 125.4 s gives minute 2 and second 5, shown as 02 and
         // 05, and 59.6 s gives 01 and 00.
         int runSeconds = (int)(self.gameRunTime + 0.5f);
-        float time_m = runSeconds / 60.0f;
-
-        int minute = (int)time_m;
+        int minute = runSeconds / 60;
 
         runTime[0].text = minute.ToString();
         if (minute < 10)
@@ -71,9 +69,9 @@ public class NGUI_DATA_Settle : MonoBehaviour {
         if (gameMode.getInstance().isVictory())
         {
             //判断胜利图标
-            Victory.gameObject.SetActive(true);
+            Victory.SetActive(true);
 
-            Failed.gameObject.SetActive(false);
+            Failed.SetActive(false);
 
             m_WinFont.gameObject.SetActive(true);
 
@@ -135,7 +133,7 @@ public class NGUI_DATA_Settle : MonoBehaviour {
             }
 
             //更改存储解锁关卡
-            bool isCanLockLevel = saveData.getInstance().getIsLevelLock()[gameMode.getInstance().gettargetLockLevel()[0] - 1, gameMode.getInstance().gettargetLockLevel()[1]] == 0 ? true : false;
+            bool isCanLockLevel = saveData.getInstance().getIsLevelLock()[gameMode.getInstance().gettargetLockLevel()[0] - 1, gameMode.getInstance().gettargetLockLevel()[1]] == 0;
 
             // An entry of 0 means the target level is still locked; only then is it unlocked and
             // its mode marked.
@@ -151,9 +149,9 @@ public class NGUI_DATA_Settle : MonoBehaviour {
         else
         {
             //判断失败图标
-            Victory.gameObject.SetActive(false);
+            Victory.SetActive(false);
 
-            Failed.gameObject.SetActive(true);
+            Failed.SetActive(true);
 
             m_WinFont.gameObject.SetActive(false);
 

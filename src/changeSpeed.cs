@@ -32,7 +32,7 @@ public class changeSpeed : MonoBehaviour
 
 	void OnGUI()
 	{		
-		var labelScale = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity
+		var labelScale = Matrix4x4.TRS(Vector3.zero, Quaternion.identity
 		                               , new Vector3(scalewidth, scaleheight, 1));
 		GUI.matrix = labelScale;
 		GUIStyle style = new GUIStyle();
