@@ -468,12 +468,12 @@ public class NGUI_DATA_CarFactory : MonoBehaviour
     //金额不足弹框
     public void NotEnoughMoney()
     {
-        m_notEnoughMoney.transform.GetComponent<TweenAlpha>().PlayForward();
+        m_notEnoughMoney.GetComponent<TweenAlpha>().PlayForward();
     }
 
     //购买成功弹框
     public void BuySuccess()
     {
-        m_buySuccess.transform.GetComponent<TweenAlpha>().PlayForward(); 
+        m_buySuccess.GetComponent<TweenAlpha>().PlayForward(); 
     }
 }

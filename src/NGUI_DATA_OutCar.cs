@@ -417,22 +417,22 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
         switch (gameModeNum)
         {
             case 1:
-                TargetByMode[0].transform.GetComponent<UILabel>().text = gameMode.getInstance().getJingSu_ModeTarget().ToString();
+                TargetByMode[0].GetComponent<UILabel>().text = gameMode.getInstance().getJingSu_ModeTarget().ToString();
                 
                 break;
 
             case 2:
-                TargetByMode[1].transform.GetComponent<UILabel>().text = gameMode.getInstance().getXianShi_ModeTime().ToString("F2");
+                TargetByMode[1].GetComponent<UILabel>().text = gameMode.getInstance().getXianShi_ModeTime().ToString("F2");
                 
                 break;
 
             case 3:
-                TargetByMode[2].transform.GetComponent<UILabel>().text = gameMode.getInstance().getDieOut_ModeTime().ToString("F2");
+                TargetByMode[2].GetComponent<UILabel>().text = gameMode.getInstance().getDieOut_ModeTime().ToString("F2");
                 
                 break;
 
             case 4:
-                TargetByMode[3].transform.GetComponent<UILabel>().text = gameMode.getInstance().getDrift_ModeTime().ToString("F0");
+                TargetByMode[3].GetComponent<UILabel>().text = gameMode.getInstance().getDrift_ModeTime().ToString("F0");
                 
                  TargetByMode[3].transform.FindChild("Label-NeedMeters").GetComponent<UILabel>().text = gameMode.getInstance().getDrift_ModeTargetDistance().ToString();
                 
@@ -440,7 +440,7 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
                 break;
 
             case 5:
-                TargetByMode[4].transform.GetComponent<UILabel>().text = gameMode.getInstance().getShouWei_ModeTarget().ToString();
+                TargetByMode[4].GetComponent<UILabel>().text = gameMode.getInstance().getShouWei_ModeTarget().ToString();
                 
                 break;
         }

@@ -96,13 +96,13 @@ public class energyControl : MonoBehaviour
 	        // e.g. 50 gives 0.5; above 100 the value is shifted down by 100 for the second bar.
 	        if (energy_Value > 100)
 	        {
-                GameObject.Find("Texture-N2O_-1").transform.GetComponent<UITexture>().fillAmount = (energy_Two_Start_Max - 100) * 0.0028f + 0.36f;
-                GameObject.Find("Texture-N2O_0_1").transform.GetComponent<UITexture>().fillAmount = (energy_Two_Start_Min - 100) * 0.0028f + 0.36f;
+                GameObject.Find("Texture-N2O_-1").GetComponent<UITexture>().fillAmount = (energy_Two_Start_Max - 100) * 0.0028f + 0.36f;
+                GameObject.Find("Texture-N2O_0_1").GetComponent<UITexture>().fillAmount = (energy_Two_Start_Min - 100) * 0.0028f + 0.36f;
 	        }
 	        else
 	        {
-                GameObject.Find("Texture-N2O_-1").transform.GetComponent<UITexture>().fillAmount = energy_Two_Start_Max * 0.0028f + 0.36f;
-                GameObject.Find("Texture-N2O_0").transform.GetComponent<UITexture>().fillAmount = energy_Two_Start_Min * 0.0028f + 0.36f;
+                GameObject.Find("Texture-N2O_-1").GetComponent<UITexture>().fillAmount = energy_Two_Start_Max * 0.0028f + 0.36f;
+                GameObject.Find("Texture-N2O_0").GetComponent<UITexture>().fillAmount = energy_Two_Start_Min * 0.0028f + 0.36f;
 	        }
 	        // Pressing again while energy sits between the window bounds turns the single boost
 	        // into the double boost.
@@ -116,9 +116,9 @@ public class energyControl : MonoBehaviour
 	    {
 	        isSuccessDanqi = false;
 	        GameObject.Find("Label-DoubleN2O").GetComponent<UILabel>().alpha = 0;
-            GameObject.Find("Texture-N2O_-1").transform.GetComponent<UITexture>().fillAmount = 0f;
-            GameObject.Find("Texture-N2O_0").transform.GetComponent<UITexture>().fillAmount = 0f;
-            GameObject.Find("Texture-N2O_0_1").transform.GetComponent<UITexture>().fillAmount = 0f;
+            GameObject.Find("Texture-N2O_-1").GetComponent<UITexture>().fillAmount = 0f;
+            GameObject.Find("Texture-N2O_0").GetComponent<UITexture>().fillAmount = 0f;
+            GameObject.Find("Texture-N2O_0_1").GetComponent<UITexture>().fillAmount = 0f;
 	    }
 		// A boost strip lasts five seconds of fixed updates.
 		if (_JiaSuDaiTime >= 5)
