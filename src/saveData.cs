@@ -36,7 +36,6 @@ public class saveData : MonoBehaviour
 	int _senceModel=-1;
 	public static int senceModel=-1;
 	public static bool isRefresh;
-	bool isConsumeGolds;
 	//AI Data
 	public int AI_Car_Run_Circle;
 	public int AI_Car_Count;
@@ -183,7 +182,6 @@ public class saveData : MonoBehaviour
 		
 		
 		
-		maxLevel=5;
 		data=this;	
 		
 		
@@ -936,8 +934,7 @@ public class saveData : MonoBehaviour
 	    {
 			goldCount-=count;
 			updateSystemXML(5);
-			isConsumeGolds=true;
-			return isConsumeGolds;
+			return true;
 		}
 		else
 		{
