@@ -173,7 +173,7 @@ public static class Program
         Hud(r);
         Input.acceleration = Vector3.zero;
         Host.Run(0.5f, physics);
-        r.car.SendMessage("OnTriggerEnter", Scenes.Box("Pickup", "energy_Yellow", new Vector3(0, 0, 0), new Vector3(1, 1, 1)).GetComponent<Collider>());
+        r.Touch("energy_Yellow");
         Say("  drift over: drifting " + PowerEngine.isDrifting + "; yellow pickup: energy " + r.energy.energy_Value.ToString("F1"));
         r.energy.energyStart();
         Host.Run(3.5f, physics);
@@ -182,7 +182,7 @@ public static class Program
         Say("  nitro, then again in the window: double boost " + r.energy.energy_second + ", cap " + r.power.Maxspeed + ", energy " + r.energy.energy_Value.ToString("F1") + ", camera fov " + SmoothFollow.camerafeild.ToString("F0"));
         Hud(r);
         Host.Run(2, physics);
-        r.car.SendMessage("OnTriggerEnter", Scenes.Box("BoostStrip", "jiasudai", new Vector3(0, 0, 0), new Vector3(1, 1, 1)).GetComponent<Collider>());
+        r.Touch("jiasudai");
         Host.Run(1, physics);
         Say("  boost strip: cap " + r.power.Maxspeed + ", strip pool " + r.energy.energyVaule_extra.ToString("F1"));
         r.car.SendMessage("OnCollisionEnter", new Collision(r.leftSide));

@@ -141,9 +141,21 @@ public static class Scenes
             car.transform.position += v * Time.deltaTime;
             if (car.transform.position.z > finish.transform.position.z)
             {
-                car.SendMessage("OnTriggerEnter", finish.GetComponent<Collider>());
+                Cross(car);
                 car.transform.position -= new Vector3(0, 0, 300);
             }
+        }
+
+        /// <summary>The finish line's trigger, as this car enters it.</summary>
+        public void Cross(GameObject who)
+        {
+            who.SendMessage("OnTriggerEnter", finish.GetComponent<Collider>());
+        }
+
+        /// <summary>A new trigger box with this tag, as the player's car enters it.</summary>
+        public void Touch(string tag)
+        {
+            car.SendMessage("OnTriggerEnter", Box(tag, tag, Vector3.zero, new Vector3(1, 1, 1)).GetComponent<Collider>());
         }
     }
 

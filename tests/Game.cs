@@ -56,16 +56,6 @@ static class Game
         Host.Run(seconds, () => r.Move(rpm));
     }
 
-    public static void Cross(GameObject car, Scenes.Race r)
-    {
-        car.SendMessage("OnTriggerEnter", r.finish.GetComponent<Collider>());
-    }
-
-    public static void Touch(Scenes.Race r, string tag, Vector3 at = default(Vector3))
-    {
-        r.car.SendMessage("OnTriggerEnter", Scenes.Box(tag, tag, at, new Vector3(1, 1, 1)).GetComponent<Collider>());
-    }
-
     /// <summary>What the action prints.</summary>
     public static string Output(Action action)
     {

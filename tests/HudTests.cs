@@ -24,9 +24,9 @@ public class HudTests
         Host.Frame();
         Assert.Equal(new[] { 1, 0.5f }, new[] { hud.m_N2OBar[0].fillAmount, hud.m_N2OBar[1].fillAmount });
 
-        Game.Cross(r.car, r);
-        Game.Cross(r.car, r);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
+        r.Cross(r.car);
+        r.Cross(r.car);
         Host.Run(0.5f);
         Assert.Equal("2", hud.m_Round[1].text);
         Assert.True(hud.Sprite_Top.GetComponent<TweenPosition>().factor > 0);

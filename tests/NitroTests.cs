@@ -64,10 +64,10 @@ public class NitroTests
     {
         Game.Start();
         Scenes.Race r = Game.Race(1, 1);
-        Game.Touch(r, "energy_Yellow");
+        r.Touch("energy_Yellow");
         Assert.Equal(90, r.energy.energy_Value);
         Assert.Null(GameObject.Find("energy_Yellow"));
-        Game.Touch(r, "energy_Blue");
+        r.Touch("energy_Blue");
         Assert.Equal(100, r.energy.energy_Value);
 
         r.energy.energy_Value = 20;
@@ -78,7 +78,7 @@ public class NitroTests
         Input.acceleration = Vector3.zero;
         Game.Drive(r, 0.5f);
 
-        Game.Touch(r, "jiasudai");
+        r.Touch("jiasudai");
         Game.Drive(r, 4.8f);
         Assert.True(r.energy.eneygyExtraStart);
         Assert.Equal(220, r.power.Maxspeed);

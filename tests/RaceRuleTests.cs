@@ -22,10 +22,10 @@ public class RaceRuleTests
         Assert.Equal(1, r.self.gameRunTime, 1);
         Assert.Equal(4, r.self.mingCi);
 
-        Game.Cross(r.opponents[0], r);
-        Game.Cross(r.opponents[1], r);
+        r.Cross(r.opponents[0]);
+        r.Cross(r.opponents[1]);
         r.opponents[1].GetComponent<selfAttribute>().enabled = false;
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Host.Run(0.5f);
         Assert.Equal(1, r.self.circleCount);
         Assert.Equal(2, r.self.mingCi);
@@ -39,17 +39,17 @@ public class RaceRuleTests
     {
         Game.Start();
         Scenes.Race r = Game.Race(1, 1);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Host.Frame();
         Assert.False(r.mode.isGameOver);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Ends(r, true);
 
         r = Game.Race(1, 1);
-        Game.Cross(r.car, r);
-        Game.Cross(r.opponents[2], r);
-        Game.Cross(r.opponents[2], r);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
+        r.Cross(r.opponents[2]);
+        r.Cross(r.opponents[2]);
+        r.Cross(r.car);
         Ends(r, false);
     }
 
@@ -60,7 +60,7 @@ public class RaceRuleTests
         Scenes.Race r = Game.Race(2, 2);
         r.mode.XianShi_ModeTime = 2;
         Host.Run(1);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Ends(r, true);
 
         r = Game.Race(2, 2);
@@ -87,7 +87,7 @@ public class RaceRuleTests
 
         r = Game.Race(3, 3);
         r.mode.DieOut_ModeTime = 1;
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Host.Run(2.1f);
         Assert.False(r.mode.isGameOver);
         Assert.Equal(2, saveData.getInstance().getCarsNum());
@@ -115,12 +115,12 @@ public class RaceRuleTests
         Game.Drive(r, 3);
         PowerEngine.isDrifting = false;
         Game.Drive(r, 0.1f);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Ends(r, true);
         Assert.True(r.mode.getDrift_ModeTime() > 120);
 
         r = Game.Race(4, 4);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Ends(r, false);
     }
 
@@ -130,14 +130,14 @@ public class RaceRuleTests
         Game.Start();
         Scenes.Race r = Game.Race(5, 5);
         Assert.Equal(1, r.self.mingCi);
-        Game.Cross(r.car, r);
+        r.Cross(r.car);
         Ends(r, true);
 
         saveData.getInstance().setAICarValue(1);
         r = Game.Race(5, 1);
         r.self.run_circle = 2;
-        Game.Cross(r.opponents[0], r);
-        Game.Cross(r.car, r);
+        r.Cross(r.opponents[0]);
+        r.Cross(r.car);
         Host.Frame();
         Assert.True(r.mode.isGameOver);
         Assert.Equal(1, r.self.circleCount);
