@@ -7,6 +7,12 @@ public class RaceRuleTests
     static void Ends(Scenes.Race r, bool won)
     {
         Host.Frame();
+        Over(r, won);
+    }
+
+    /// <summary>The race is over, won or lost.</summary>
+    static void Over(Scenes.Race r, bool won)
+    {
         Assert.True(r.mode.isGameOver);
         Assert.Equal(won, r.mode.isVictory());
     }
@@ -68,8 +74,7 @@ public class RaceRuleTests
         Host.Run(1.8f);
         Assert.False(r.mode.isGameOver);
         Host.Run(0.2f);
-        Assert.True(r.mode.isGameOver);
-        Assert.False(r.mode.isVictory());
+        Over(r, false);
     }
 
     [Fact]
@@ -82,8 +87,7 @@ public class RaceRuleTests
         Assert.Equal(1 - r.self.gameRunTime, r.mode.getDieOut_ModeTime(), 3);
         Host.Run(0.6f);
         Assert.Equal(3, saveData.getInstance().getCarsNum());
-        Assert.True(r.mode.isGameOver);
-        Assert.False(r.mode.isVictory());
+        Over(r, false);
 
         r = Game.Race(3, 3);
         r.mode.DieOut_ModeTime = 1;
@@ -92,8 +96,7 @@ public class RaceRuleTests
         Assert.False(r.mode.isGameOver);
         Assert.Equal(2, saveData.getInstance().getCarsNum());
         Host.Run(1);
-        Assert.True(r.mode.isGameOver);
-        Assert.True(r.mode.isVictory());
+        Over(r, true);
     }
 
     [Fact]
@@ -138,9 +141,7 @@ public class RaceRuleTests
         r.self.run_circle = 2;
         r.Cross(r.opponents[0]);
         r.Cross(r.car);
-        Host.Frame();
-        Assert.True(r.mode.isGameOver);
+        Ends(r, false);
         Assert.Equal(1, r.self.circleCount);
-        Assert.False(r.mode.isVictory());
     }
 }
